@@ -141,9 +141,9 @@ public class MainMenuUIManager : MonoBehaviour
 		showPurchaseMessage=false;
 		if (_transaction.VerificationState == eBillingTransactionVerificationState.SUCCESS && _transaction.TransactionState == eBillingTransactionState.PURCHASED) {
 			//evaluate purchased product
-			GameObject.Find("PopupCanvas").GetComponent<PopUpManager>().popUpHeadingText.text="Success";
-			GameObject.Find("PopupCanvas").GetComponent<PopUpManager>().popUpMessageText.text="Removed Ads Successfully!";
-			GameObject.Find("PopupCanvas").GetComponent<PopUpManager>().DisplayPopUp();
+			GameObject.Find("PopupManager").GetComponent<PopUpManager>().popUpHeadingText.text="Success";
+			GameObject.Find("PopupManager").GetComponent<PopUpManager>().popUpMessageText.text="Removed Ads Successfully!";
+			GameObject.Find("PopupManager").GetComponent<PopUpManager>().DisplayPopUp();
 			FindObjectOfType<AdsInappManager> ().gameObject.GetComponent<AdsInappManager> ().hideBannerAd ();
 			PlayerPrefs.SetInt("inAppPurchased",1);
 			PlayerPrefs.Save();
@@ -157,9 +157,9 @@ public class MainMenuUIManager : MonoBehaviour
 		showPurchaseMessage=false;
 		if (transactions != null && transactions.Length > 0 && transactions[0].VerificationState == eBillingTransactionVerificationState.SUCCESS && transactions[0].TransactionState == eBillingTransactionState.PURCHASED) {
 			//evaluate purchased product
-			GameObject.Find("PopupCanvas").GetComponent<PopUpManager>().popUpHeadingText.text="Success";
-			GameObject.Find("PopupCanvas").GetComponent<PopUpManager>().popUpMessageText.text="Removed Ads Successfully!";
-			GameObject.Find("PopupCanvas").GetComponent<PopUpManager>().DisplayPopUp();
+			GameObject.Find("PopupManager").GetComponent<PopUpManager>().popUpHeadingText.text="Success";
+			GameObject.Find("PopupManager").GetComponent<PopUpManager>().popUpMessageText.text="Removed Ads Successfully!";
+			GameObject.Find("PopupManager").GetComponent<PopUpManager>().DisplayPopUp();
 			FindObjectOfType<AdsInappManager> ().gameObject.GetComponent<AdsInappManager> ().hideBannerAd ();
 			PlayerPrefs.SetInt("inAppPurchased",1);
 			PlayerPrefs.Save();

@@ -1,0 +1,11 @@
+using UnityEngine;
+
+public class LookAtTargetController : MonoBehaviour
+{
+	public Transform Target;
+
+	void LateUpdate ()
+	{
+		transform.LookAt(Target);
+	}
+}

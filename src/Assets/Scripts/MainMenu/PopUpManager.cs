@@ -1,0 +1,31 @@
+using UnityEngine;
+using UnityEngine.UI;
+
+public class PopUpManager : MonoBehaviour
+{
+	public GameObject popUp;
+	public GameObject quitPopUp;
+	public Text popUpHeadingText;
+	public Text popUpMessageText;
+
+	public void DisplayPopUp ()
+	{
+		popUp.SetActive(true);
+	}
+
+	public void displayApplicationQuitPopup ()
+	{
+		quitPopUp.SetActive(true);
+	}
+
+	public void ClosePopUpPressed ()
+	{
+		popUp.SetActive(false);
+		quitPopUp.SetActive(false);
+	}
+
+	public void QuitYesPressed ()
+	{
+		Application.Quit();
+	}
+}
