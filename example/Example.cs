@@ -112,17 +112,7 @@ public static class Example
 		logic.truckYAngle = Enumerable.Range(0, 15).Select(level => level * 20f).ToArray();
 		logic.dozerYAngle = Enumerable.Range(0, 15).Select(level => level * 20f + 10).ToArray();
 
-		logic.bulldozer = Vehicle("Bulldozer", "Body");
-		GameObject lefter = Make("Lefter", logic.bulldozer);
-		lefter.AddComponent<Collider>();
-		lefter.transform.localEulerAngles = new Vector3(359, 0, 0);
-		BulldozerLogic lift = lefter.AddComponent<BulldozerLogic>();
-		lift.bulldozer = logic.bulldozer;
-		lift.trash = Make("Trash", lefter, false);
-		logic.truck = Vehicle("Truck", "TruckBody");
-		logic.truckTrash = Make("TruckTrash", logic.truck, false);
-		logic.mainCamera = ui.mainCamera = Add<RCCCarCamera>("MainCamera").gameObject;
-
+		// The levels before the vehicles: GameObject.Find("Trash") meets the level's trash before the lift's own.
 		logic.levelsContainer = Make("Levels");
 		for (int number = 1; number <= 15; number++)
 		{
@@ -143,6 +133,17 @@ public static class Example
 				Add<Collider>("Trash1", level);
 			}
 		}
+
+		logic.bulldozer = Vehicle("Bulldozer", "Body");
+		GameObject lefter = Make("Lefter", logic.bulldozer);
+		lefter.AddComponent<Collider>();
+		lefter.transform.localEulerAngles = new Vector3(359, 0, 0);
+		BulldozerLogic lift = lefter.AddComponent<BulldozerLogic>();
+		lift.bulldozer = logic.bulldozer;
+		lift.trash = Make("Trash", lefter, false);
+		logic.truck = Vehicle("Truck", "TruckBody");
+		logic.truckTrash = Make("TruckTrash", logic.truck, false);
+		logic.mainCamera = ui.mainCamera = Add<RCCCarCamera>("MainCamera").gameObject;
 
 		ui.pauseContainer = Make("PauseContainer", null, false);
 		ui.timeRemaining = Add<Text>("TimeRemaining");
