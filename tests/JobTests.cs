@@ -287,9 +287,10 @@ public class JobTests
 		Play("click ScriptManager ResumeClicked");
 		Assert.Null(Find("PauseContainer"));
 		Assert.Equal(1, Time.timeScale);
-		Play("click ScriptManager MainMenuClicked");
+		Play("key Escape", "click ScriptManager MainMenuClicked");
 		Assert.True(Get<AudioSource>("MusicManager").isPlaying);
 		Assert.Equal(1, Application.loadedLevel);
+		Assert.Equal(1, Time.timeScale);
 		Assert.Contains("Ads: interstitial shown", TakeLog());
 	}
 

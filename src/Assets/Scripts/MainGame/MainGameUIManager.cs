@@ -61,6 +61,7 @@ public class MainGameUIManager : MonoBehaviour
 	
 	public void MainMenuClicked()
 	{
+		Time.timeScale = 1;
 		GameObject.Find ("MusicManager").GetComponent<MusicManager> ().resumeMusic ();
 		
 		Application.LoadLevel(1);
