@@ -11,7 +11,7 @@ public class MainGameUIManager : MonoBehaviour
 	public Text trashHelpText;
 	public GameObject truckCameraButton;
 	public GameObject dozerCameraButton;
-	private int i=1;
+	private int cameraView=1;
 	void Start ()
 	{
 		GameObject.Find ("MusicManager").GetComponent<MusicManager> ().pauseMusic ();
@@ -83,21 +83,21 @@ public class MainGameUIManager : MonoBehaviour
 
 	public void BulldozerCameraClicked()
 	{
-		if(i==1)
+		if(cameraView==1)
 		{
-			i=2;
+			cameraView=2;
 			mainCamera.GetComponent<RCCCarCamera>().distance=15;
 			mainCamera.GetComponent<RCCCarCamera>().height=8;
 		}
-		else if(i==2)
+		else if(cameraView==2)
 		{
-			i=3;
+			cameraView=3;
 			mainCamera.GetComponent<RCCCarCamera>().distance=7;
 			mainCamera.GetComponent<RCCCarCamera>().height=15;
 		}
-		else if(i==3)
+		else if(cameraView==3)
 		{
-			i=1;
+			cameraView=1;
 			mainCamera.GetComponent<RCCCarCamera>().distance=10;
 			mainCamera.GetComponent<RCCCarCamera>().height=5;
 		}
@@ -105,21 +105,21 @@ public class MainGameUIManager : MonoBehaviour
 
 	public void TruckCameraClicked()
 	{
-		if(i==1)
+		if(cameraView==1)
 		{
-			i=2;
+			cameraView=2;
 			mainCamera.GetComponent<RCCCarCamera>().distance=15;
 			mainCamera.GetComponent<RCCCarCamera>().height=6;
 		}
-		else if(i==2)
+		else if(cameraView==2)
 		{
-			i=3;
+			cameraView=3;
 			mainCamera.GetComponent<RCCCarCamera>().distance=7;
 			mainCamera.GetComponent<RCCCarCamera>().height=15;
 		}
-		else if(i==3)
+		else if(cameraView==3)
 		{
-			i=1;
+			cameraView=1;
 			mainCamera.GetComponent<RCCCarCamera>().distance=10;
 			mainCamera.GetComponent<RCCCarCamera>().height=4;
 		}
