@@ -198,7 +198,7 @@ public class MainMenuUIManager : MonoBehaviour
 			string _title = "Please wait while processing your purchase...";
 			float _width = _title.Length * 10;
 			float BASE_RESOLUTION = 768f;
-			GUI.skin.label.fontSize = Mathf.RoundToInt ((((float)Screen.height / BASE_RESOLUTION) * 42));
+			GUI.skin.label.fontSize = Mathf.RoundToInt (Screen.height / BASE_RESOLUTION * 42);
 			GUI.Label (new Rect (10, 500f, Screen.width, Screen.height), _title);
 			
 		}
