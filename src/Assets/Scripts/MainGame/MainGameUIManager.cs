@@ -17,8 +17,7 @@ public class MainGameUIManager : MonoBehaviour
 		GameObject.Find ("MusicManager").GetComponent<MusicManager> ().pauseMusic ();
 		string minutes = Mathf.Abs (Mathf.Floor (PlayerPrefs.GetInt( "level"+ (PlayerPrefs.GetInt("levelSelected")+"Time") ) / 60)).ToString ("00");
 		string seconds = Mathf.Abs (Mathf.Floor (PlayerPrefs.GetInt ("level"+ (PlayerPrefs.GetInt("levelSelected")+"Time") ) % 60)).ToString ("00");
-		string s = minutes + ":" + seconds;
-		timeRemaining.text = s;
+		timeRemaining.text = minutes + ":" + seconds;
 		timer =PlayerPrefs.GetFloat("level"+ (PlayerPrefs.GetInt("levelSelected")+"Time") );
 	}
 
@@ -31,8 +30,7 @@ public class MainGameUIManager : MonoBehaviour
 		PlayerPrefs.Save ();
 		string minutes = Mathf.Abs (Mathf.Floor (timer / 60)).ToString ("00");
 		string seconds = Mathf.Abs (Mathf.Floor (timer % 60)).ToString ("00");
-		string s = minutes + ":" + seconds;
-		timeRemaining.text = s;
+		timeRemaining.text = minutes + ":" + seconds;
 		if(timer<0)
 		{
 			StartCoroutine(GetComponent<GameLogic>().LoseGame());
